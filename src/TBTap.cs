@@ -1,0 +1,32 @@
+using UnityEngine;
+
+[AddComponentMenu("FingerGestures/Toolbox/Tap")]
+public class TBTap : TBComponent
+{
+	public enum TapMode
+	{
+		SingleTap,
+		DoubleTap
+	}
+
+	public TapMode tapMode = TapMode.SingleTap;
+
+	public Message message = new Message("OnTap");
+	public event EventHandler<TBTap> OnTap;
+
+	/// <summary>
+	/// The finger index and position are stored first, so listeners see this tap's values.
+	/// </summary>
+	public bool RaiseTap(int fingerIndex, Vector2 fingerPos)
+	{
+		FingerIndex = fingerIndex;
+		FingerPos = fingerPos;
+		
+		if( OnTap != null )
+			OnTap( this );
+		
+		Send( message );
+
+		return true;
+	}
+}
