@@ -400,7 +400,7 @@ public class PhotoManager : MonoBehaviour {
 		StartCoroutine( DoneSnaphot() );
 	}
 	
-	public static IEnumerator TextureFromFileAtPath( string filePath, Vector2 originalSize, System.Action<Texture2D,Vector2> successCallback, System.Action<string> errorCallback ) {
+	public static IEnumerator TextureFromFileAtPath( string filePath, Vector2 originalSize, System.Action<Texture2D,Vector2> successCallback, System.Action<string> errorCallback = null ) {
 		yield return null;
 		ActivitySpinner.Show("Loading...");
 		yield return null;
