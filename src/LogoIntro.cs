@@ -64,6 +64,7 @@ public class LogoIntro : MonoBehaviour {
             sprite.SetAlpha(Easing.Linear(0, targetAlpha, lerp));
             yield return null;
         }
+        sprite.SetAlpha(targetAlpha);
         lerp = 0;
         buttons.StartIntro();
         played = true;

@@ -10,7 +10,9 @@ public class ScrollBar : ScrollableComponent {
 	public ScrollList.SCROLL_DIRECTION scrollDirection = ScrollList.SCROLL_DIRECTION.HORIZONTAL;
     public Rect GetWorldRect()
     {
-        return new Rect(0, 0, 0, 0);    // no idea, move on
+        Vector2 size = scrollBar.size * 0.01f;
+        Vector3 pos = scrollBar.transform.position;
+        return new Rect(pos.x - size.x / 2, pos.y - size.y / 2, size.x, size.y);
     }
 
     /// <summary>
@@ -30,7 +32,7 @@ public class ScrollBar : ScrollableComponent {
 
     /// <summary>
     /// thumbLoc 0 is the start of the range: the left edge for horizontal scrolling and the top for
-    /// vertical. The computed position stays in a local copy and is not written back to the thumb.
+    /// vertical.
     /// </summary>
     public void UpdateScroll(float thumbLoc)
     {
@@ -41,6 +43,7 @@ public class ScrollBar : ScrollableComponent {
 		}else if(scrollDirection == ScrollList.SCROLL_DIRECTION.VERTICAL) {
 			thumbLocWs.y = range.yMax - Mathf.Lerp( 0, range.height, thumbLoc);
 		}
+        this.thumb.transform.position = thumbLocWs;
     }
 
     public void Reset()
