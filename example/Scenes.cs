@@ -99,7 +99,7 @@ public static class Scenes
 		Transform view = Make.View();
 		Librarian librarian = Make.Node("Librarian", view, 0, 0).AddComponent<Librarian>();
 		librarian.libraryButton = (GameObject)Resources.Load("Rows/LibraryRow");
-		librarian.deleteDialog = Make.Dialog("Delete", view, TemplateX, 0, "Delete this ID?", "Yes", "No");
+		librarian.deleteDialog = Make.Dialog("Confirm Delete", view, TemplateX, 0, "Delete this ID?", "Yes", "No");
 		librarian.savedDialog = Make.Dialog("Saved", view, TemplateX, 0, "Saved to your gallery", "OK");
 		librarian.scrollList = Make.List("LibraryList", view, -4.8f, -3, 320, 500);
 		librarian.templateMarker = Make.Node("TemplateMarker", view, TemplateX, TemplateY).transform;
