@@ -72,6 +72,12 @@ public static class EtceteraAndroidManager
 		if (handler != null) handler(path, null);
 	}
 
+	/// <summary>Host: the album chooser starts fetching a picture from an online album.</summary>
+	public static void ChooserFetching()
+	{
+		if (albumChooserPicasaEvent != null) albumChooserPicasaEvent();
+	}
+
 	/// <summary>Host: cancels the open chooser.</summary>
 	public static void ChooserCancelled()
 	{
