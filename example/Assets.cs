@@ -18,15 +18,15 @@ public static class Assets
 			Field("firstName", "First Name", "JANE", 10), Field("secondName", "Last Name", "DOE", 12),
 			Field("address", "Address", "1 MAIN ST", 20), Field("expirationDate", "Expires", "01-01-2030", 10)));
 
-		Resources.Add("Disguises/Hat1", Disguise("Top Hat", global::Disguise.CATEGORY.HAT, 200, 120, 1.2f));
-		Resources.Add("Disguises/Hat2", Disguise("Cowboy Hat", global::Disguise.CATEGORY.HAT, 260, 110, 1.2f));
-		Resources.Add("Disguises/Glasses", Disguise("Glasses", global::Disguise.CATEGORY.GLASSES, 200, 60, 0.4f));
-		Resources.Add("Disguises/Moustache", Disguise("Moustache", global::Disguise.CATEGORY.MOUSTACHE, 160, 50, -0.4f));
+		Resources.Add("Disguises/Hat1", Disguise("Top Hat", global::Disguise.CATEGORY.HAT, 200, 120));
+		Resources.Add("Disguises/Hat2", Disguise("Cowboy Hat", global::Disguise.CATEGORY.HAT, 260, 110));
+		Resources.Add("Disguises/Glasses", Disguise("Glasses", global::Disguise.CATEGORY.GLASSES, 200, 60));
+		Resources.Add("Disguises/Moustache", Disguise("Moustache", global::Disguise.CATEGORY.MOUSTACHE, 160, 50));
 
 		GameObject row = Row("TemplateRow");
 		TemplateSelectButton template = row.AddComponent<TemplateSelectButton>();
-		template.image = Make.Sprite<YGAtlasSprite>("Image", row.transform, -0.9f, 0, 80, 80);
-		template.label = Make.Text("Label", row.transform, 0.4f, 0, "");
+		template.image = Image(row);
+		template.label = Label(row);
 		Resources.Add("Rows/TemplateRow", row);
 
 		row = Row("FieldRow");
@@ -37,13 +37,13 @@ public static class Assets
 
 		row = Row("DisguiseRow");
 		DisguiseSelectButton disguise = row.AddComponent<DisguiseSelectButton>();
-		disguise.image = Make.Sprite<YGAtlasSprite>("Image", row.transform, -0.9f, 0, 80, 80);
-		disguise.label = Make.Text("Label", row.transform, 0.4f, 0, "");
+		disguise.image = Image(row);
+		disguise.label = Label(row);
 		Resources.Add("Rows/DisguiseRow", row);
 
 		row = Row("LibraryRow");
 		LibrarySelectButton card = row.AddComponent<LibrarySelectButton>();
-		card.label = Make.Text("Label", row.transform, 0.4f, 0, "");
+		card.label = Label(row);
 		card.thumbnailPic = Make.Sprite<YGSprite>("Thumbnail", row.transform, -0.9f, 0, 0, 0);
 		card.thumbnailPic.gameObject.active = false;
 		Resources.Add("Rows/LibraryRow", row);
@@ -61,6 +61,9 @@ public static class Assets
 		row.AddComponent<TapButton>();
 		return row;
 	}
+
+	static YGAtlasSprite Image(GameObject row) { return Make.Sprite<YGAtlasSprite>("Image", row.transform, -0.9f, 0, 80, 80); }
+	static YGTextSprite Label(GameObject row) { return Make.Text("Label", row.transform, 0.4f, 0, ""); }
 
 	static DataField Field(string key, string title, string text, int limit)
 	{
@@ -84,9 +87,9 @@ public static class Assets
 		return sprite.gameObject;
 	}
 
-	static GameObject Disguise(string title, Disguise.CATEGORY category, float width, float height, float y)
+	static GameObject Disguise(string title, Disguise.CATEGORY category, float width, float height)
 	{
-		GameObject go = Make.Sprite<YGAtlasSprite>(title, null, 0, y, width, height).gameObject;
+		GameObject go = Make.Sprite<YGAtlasSprite>(title, null, 0, 0, width, height).gameObject;
 		go.AddComponent<BoxCollider>();
 		Disguise disguise = go.AddComponent<global::Disguise>();
 		disguise.title = title;
