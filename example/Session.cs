@@ -80,7 +80,7 @@ public sealed class Session
 		case "drag": FingerGestures.Drag(Point(words, 1), Point(words, 3)); break;
 		case "pinch": FingerGestures.Pinch(centre - new Vector2(100, 0), centre + new Vector2(100, 0), Number(words[1])); break;
 		case "twist": FingerGestures.Twist(centre - new Vector2(100, 0), centre + new Vector2(100, 0), Number(words[1])); break;
-		case "scroll": Scroll(words[1], Number(words[2])); break;
+		case "scroll": Scroll(words[1], Number(words[2]), words.Length > 3 ? Number(words[3]) : 0); break;
 		default: Console.WriteLine("[host] unknown command: " + words[0]); break;
 		}
 	}
@@ -119,8 +119,8 @@ public sealed class Session
 		keyboard.done = true;
 	}
 
-	/// <summary>A drag of dy pixels on the list's region, released along the drag.</summary>
-	static void Scroll(string list, float dy)
+	/// <summary>A drag of dy (and dx) pixels on the list's region, released along the drag.</summary>
+	static void Scroll(string list, float dy, float dx)
 	{
 		GameObject go = Engine.Objects.FirstOrDefault(g => g.active && g.name == list && g.GetComponent<ScrollRegion>() != null);
 		if (go == null)
@@ -129,10 +129,12 @@ public sealed class Session
 			return;
 		}
 		YGEventDispatcher scroll = go.GetComponent<ScrollRegion>().ScrollEvent;
-		Vector2 delta = new Vector2(0, dy);
+		Vector2 delta = new Vector2(dx, dy);
 		scroll.FireEvent(new YGEvent { type = YGEvent.TYPE.SCROLL_START });
 		scroll.FireEvent(new YGEvent { type = YGEvent.TYPE.SCROLL, deltaPosition = delta });
-		YGEvent.DIRECTION direction = dy > 0 ? YGEvent.DIRECTION.UP : YGEvent.DIRECTION.DOWN;
+		YGEvent.DIRECTION direction = Math.Abs(dx) > Math.Abs(dy)
+			? (dx > 0 ? YGEvent.DIRECTION.RIGHT : YGEvent.DIRECTION.LEFT)
+			: (dy > 0 ? YGEvent.DIRECTION.UP : YGEvent.DIRECTION.DOWN);
 		scroll.FireEvent(new YGEvent { type = YGEvent.TYPE.SCROLL_END, deltaPosition = delta, direction = direction });
 	}
 
