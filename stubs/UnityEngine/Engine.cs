@@ -130,13 +130,9 @@ namespace UnityEngine
 		/// <summary>Calls the message on the behaviour, as the engine does: any access, exceptions logged.</summary>
 		internal static void Send(MonoBehaviour behaviour, string message, object value)
 		{
-			MethodInfo method = FindMethod(behaviour.GetType(), message, 0);
-			object[] args = null;
-			if (value != null && FindMethod(behaviour.GetType(), message, 1) != null)
-			{
-				method = FindMethod(behaviour.GetType(), message, 1);
-				args = new[] { value };
-			}
+			MethodInfo method = value == null ? null : FindMethod(behaviour.GetType(), message, 1);
+			object[] args = method == null ? null : new[] { value };
+			method = method ?? FindMethod(behaviour.GetType(), message, 0);
 			if (method == null) return;
 			try { method.Invoke(behaviour, args); }
 			catch (TargetInvocationException e) { Fail(e.InnerException); }
