@@ -71,7 +71,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
 			{
-				if (!Live(b) || b.started) continue;
+				if (!Live(b)) continue;
 				b.started = true;
 				Send(b, "Start", null);
 			}
