@@ -70,6 +70,7 @@ public static class Scenes
 		manager.templateMarker = Make.Node("TemplateMarker", view, TemplateX, TemplateY).transform;
 		manager.scrollList = Make.List("FieldList", view, -4.8f, -3, 320, 500);
 		manager.instructions = Make.Dialog("Instructions", view, TemplateX, -2.5f, "Tap a field to change it");
+		manager.instructions.closeButton = Make.Button("Close", manager.instructions.transform, 0, -0.8f);
 	}
 
 	static void PhotoCreation()
@@ -84,6 +85,7 @@ public static class Scenes
 		manager.done = Make.Button("Done", view, 4.5f, -3.4f);
 		manager.rotate = Make.Button("Rotate", view, 4.5f, 3.4f);
 		manager.instructions = Make.Dialog("Instructions", view, 2, -2.4f, "Pick a disguise, then drag, pinch or twist it");
+		manager.instructions.closeButton = Make.Button("Close", manager.instructions.transform, 0, -0.8f);
 		manager.marker = Make.Node("Marker", view, 2, 0.5f).transform;
 		manager.scrollList = Make.List("DisguiseList", view, -4.8f, -3, 320, 500);
 		manager.disguiseButtonPrefab = (GameObject)Resources.Load("Rows/DisguiseRow");

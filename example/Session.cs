@@ -75,6 +75,7 @@ public sealed class Session
 		case "type": Type(rest); break;
 		case "pick": EtceteraAndroidManager.ChooserSucceeded(false, rest); break;
 		case "photo": EtceteraAndroidManager.ChooserSucceeded(true, rest); break;
+		case "fetch": EtceteraAndroidManager.ChooserFetching(); break;
 		case "cancel": EtceteraAndroidManager.ChooserCancelled(); break;
 		case "touch": FingerGestures.Touch(Point(words, 1)); break;
 		case "drag": FingerGestures.Drag(Point(words, 1), Point(words, 3)); break;

@@ -34,7 +34,10 @@ public class PhotoTests : AppTest
 
 		Run("tap Top Hat");
 		Assert.False(Shown("Instructions"));
-		Pick(400, 300);
+		Run("tap Choose Photo", "fetch");
+		Assert.True(ActivitySpinner.busy);
+		Run("pick " + Png(Dir, "in.png", 400, 300));
+		Assert.False(ActivitySpinner.busy);
 		Assert.Equal(new Vector2(400, 300), Find("Photo(Clone)").GetComponent<YGSprite>().size);
 		Near(512 / 400f, Find("Photo(Clone)").GetComponent<YGSprite>().scale.x);
 		Assert.False(Shown("Top Hat(Clone)"));
@@ -62,6 +65,8 @@ public class PhotoTests : AppTest
 		Assert.Equal(new[] { "Glasses", "Top Hat", "Cowboy Hat", "Moustache" }, All("DisguiseRow(Clone)").Select(r => r.GetComponent<DisguiseSelectButton>().label.Text));
 
 		Pick(400, 300);
+		Run("tap Close");
+		Assert.False(Shown("Instructions"));
 		Run("tap Top Hat");
 		Transform hat = Disguise("Top Hat");
 		Assert.Equal("PhotoMarker", hat.parent.name);
@@ -78,6 +83,7 @@ public class PhotoTests : AppTest
 
 		Run("tap Glasses", "tap Moustache");
 		Assert.True(Shown("Cowboy Hat(Clone)") && Shown("Glasses(Clone)") && Shown("Moustache(Clone)"));
+		Assert.DoesNotContain("[error]", Output());
 	}
 
 	[Fact]

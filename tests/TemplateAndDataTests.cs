@@ -81,5 +81,10 @@ public class TemplateAndDataTests : AppTest
 		Assert.Equal("ABCDEFGHIJ", Row("First Name").data.Text);
 		Assert.Equal("ABCDEFGHIJ", Get<YGTextSprite>("firstName").Text);
 		Assert.Equal("1 MAIN ST", Row("Address").data.Text);
+		Run("tap Close");
+		Assert.False(Shown("Instructions"));
+		Run("tap Address", "type 2 HIGH ST");
+		Assert.Equal("2 HIGH ST", Row("Address").data.Text);
+		Assert.DoesNotContain("[error]", Output());
 	}
 }

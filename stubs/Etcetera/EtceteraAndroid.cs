@@ -75,7 +75,8 @@ public static class EtceteraAndroidManager
 	/// <summary>Host: the album chooser starts fetching a picture from an online album.</summary>
 	public static void ChooserFetching()
 	{
-		if (albumChooserPicasaEvent != null) albumChooserPicasaEvent();
+		if (EtceteraAndroid.chooser != "album") Console.WriteLine("[chooser] none open");
+		else if (albumChooserPicasaEvent != null) albumChooserPicasaEvent();
 	}
 
 	/// <summary>Host: cancels the open chooser.</summary>
