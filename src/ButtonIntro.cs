@@ -83,5 +83,6 @@ public class ButtonIntro : MonoBehaviour
 	void OnDisable()
 	{
 		StopAllCoroutines();
+		running = false;
 	}
 }

@@ -32,6 +32,7 @@ public class DataEntryButton : MonoBehaviour {
 	void OnDisable()
 	{
 		StopAllCoroutines();
+		keyboard = null;
 	}
 
 	IEnumerator KeyboardEntry()

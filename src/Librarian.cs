@@ -128,8 +128,8 @@ public class Librarian : MonoBehaviour {
             i++;
 		}
         scrollList.ReregisterColliders(marker.gameObject);
-        // This adds a handler on every rebuild, so after n rebuilds ResetScroll runs n times per
-        // refresh.
+        // The handler is taken off before it is added, so a rebuild leaves one ResetScroll per refresh.
+        GUIView.GetParentView(transform).RefreshEvent -= scrollList.ResetScroll;
         GUIView.GetParentView(transform).RefreshEvent += scrollList.ResetScroll;
 	}
 
@@ -152,11 +152,11 @@ public class Librarian : MonoBehaviour {
         photoInstance = (GameObject)Instantiate(photoPrefab);
         photoInstance.transform.parent = templateMarker;
         photoInstance.transform.position = templateMarker.position;
-        // Photos larger than 672x480 are scaled down by the longer side; 1344x960 becomes 672x480,
-        // aspect kept.
+        // Photos larger than 672x480 are scaled down by the side that overflows the box most;
+        // 1344x960 becomes 672x480 and 600x500 becomes 576x480, aspect kept.
         if (size.x > 672 || size.y > 480){
                 float ratio = 1;
-                if (size.x > size.y){
+                if (size.x * 480 > size.y * 672){
                     ratio = 672/size.x;
                 } else {
                     ratio = 480/size.y;

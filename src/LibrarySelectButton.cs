@@ -44,9 +44,9 @@ public class LibrarySelectButton : MonoBehaviour {
 	}
 
     private void OnDisable() {
-        // Stopping coroutines here can leave loadingThumbnail true, and then that row will not
-        // start another load.
+        // The stopped load is cleared, so the row starts another when it is visible again.
         StopAllCoroutines();
+        loadingThumbnail = false;
     }
 
     private void CreateThumbnail(string filename, string thumbName){

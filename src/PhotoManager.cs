@@ -420,7 +420,7 @@ public class PhotoManager : MonoBehaviour {
 			www.LoadImageIntoTexture( tex );
 			
 			// return our texture in the success callback
-			if(tex != null) {
+			if(tex != null && www.error == null) {
 				successCallback( tex, originalSize );
 			}
 		}
@@ -553,6 +553,7 @@ public class PhotoManager : MonoBehaviour {
 	private void FingerGestures_OnRotationEnd(Vector2 fingerPos1, Vector2 fingerPos2, float delta)
 	{
 		Debug.Log(string.Format("RotationEnd {0} : {1} : {2}", fingerPos1, fingerPos2, delta));
+		target = null;
 	}
 	#endregion
 	

@@ -180,6 +180,7 @@ public class ScrollList : ScrollableComponent {
 			scrollBar.Reset();
 		}
 
+		View.RefreshEvent -= ReregisterColliders;
 		View.RefreshEvent += ReregisterColliders;
 	}
 	
@@ -239,8 +240,11 @@ public class ScrollList : ScrollableComponent {
 			// x is negated so the bounds track the content, which SetScroll moves by −delta.
 			delta.x *= -1;
 			
-			bounds.center += delta;
+			bounds.center -= delta;
 			
+			bounds_max = bounds.max;
+			bounds_min = bounds.min;
+			bounds_min.y = bounds_max.y;
 			
 			delta_p = (initialMarkerPos.x - origin.x) / contentBounds.size.x;
 		}
@@ -301,7 +305,7 @@ public class ScrollList : ScrollableComponent {
 	
 	public void AddToSubView(GameObject element)
 	{
-		Vector3 delta = transform.position - element.transform.position;
+		Vector3 delta = element.transform.position - transform.position;
 		element.transform.parent = subViewMarker;
 		element.transform.localPosition = delta;
 		ReregisterColliders(element);

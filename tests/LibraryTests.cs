@@ -25,9 +25,10 @@ public class LibraryTests : AppTest
 		Png(Cards, "a.png", 1344, 960);
 		Png(Cards, "b.png", 400, 300);
 		Png(Cards, "c.png", 300, 600);
+		Png(Cards, "d.png", 600, 500);
 		Run("load 06 Library");
 		LibrarySelectButton[] rows = Rows();
-		Assert.Equal(3, rows.Length);
+		Assert.Equal(4, rows.Length);
 		Near(1.16f, rows[0].transform.position.y - rows[1].transform.position.y);
 		Near(1.16f, rows[1].transform.position.y - rows[2].transform.position.y);
 		foreach (LibrarySelectButton row in rows)
@@ -47,6 +48,8 @@ public class LibraryTests : AppTest
 		Assert.True(Shown("Delete") && Shown("Save"));
 		Open("c.png");
 		Assert.Equal(new Vector2(240, 480), Find("Photo(Clone)").GetComponent<YGSprite>().size);
+		Open("d.png");
+		Assert.Equal(new Vector2(576, 480), Find("Photo(Clone)").GetComponent<YGSprite>().size);
 	}
 
 	[Fact]

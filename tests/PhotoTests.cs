@@ -44,8 +44,15 @@ public class PhotoTests : AppTest
 		Assert.False(Shown("Instructions"));
 
 		Run("tap Take Photo", "cancel");
-		Assert.Equal(PhotoManager.BOOTHSTATE.IDLE, Get<PhotoManager>("PhotoManager").boothState);
+		PhotoManager manager = Get<PhotoManager>("PhotoManager");
+		Assert.Equal(PhotoManager.BOOTHSTATE.IDLE, manager.boothState);
 		Assert.True(Shown("Photo(Clone)"));
+
+		Output();
+		manager.StartCoroutine(PhotoManager.TextureFromFileAtPath(Path.Combine(Dir, "gone.png"), new Vector2(64, 48), manager.TextureLoaded, manager.TextureLoadFailed));
+		App.Frames(10);
+		Assert.Contains("[alert] Error Loading Texture.", Output());
+		Assert.Equal(new Vector2(400, 300), Find("Photo(Clone)").GetComponent<YGSprite>().size);
 	}
 
 	[Fact]
@@ -110,6 +117,9 @@ public class PhotoTests : AppTest
 		Run("pinch -1000");
 		Near(0.25f, glasses.localScale.x);
 		Run("twist -20");
+		Near(340, glasses.rotation.eulerAngles.z);
+		Run("tap Moustache", "twist 15");
+		Near(15, Disguise("Moustache").rotation.eulerAngles.z);
 		Near(340, glasses.rotation.eulerAngles.z);
 	}
 
