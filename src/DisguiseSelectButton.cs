@@ -17,10 +17,10 @@ public class DisguiseSelectButton : MonoBehaviour {
 	void Awake()
 	{
 		button = GetComponent<TapButton>();
-		button.TapEvent.AddListener(SelectTemplate);
+		button.TapEvent.AddListener(SelectDisguise);
 	}
 
-	void SelectTemplate()
+	void SelectDisguise()
 	{
 		// Looked up on the first tap and cached, since the search covers the whole scene.
 		if (photoManager == null)

@@ -370,7 +370,7 @@ public class PhotoManager : MonoBehaviour {
 	/// rotation. An orthographic size of 2.56 gives a view 5.12 units tall, which matches the 512
 	/// px target at 0.01 units per pixel.
 	/// </summary>
-	IEnumerator DoneSnaphot() {
+	IEnumerator DoneSnapshot() {
 		Beeper.Beep();
 		ActivitySpinner.Show( string.Empty );
 		yield return null;
@@ -397,7 +397,7 @@ public class PhotoManager : MonoBehaviour {
 	}
 	
 	void Done() {
-		StartCoroutine( DoneSnaphot() );
+		StartCoroutine( DoneSnapshot() );
 	}
 	
 	public static IEnumerator TextureFromFileAtPath( string filePath, Vector2 originalSize, System.Action<Texture2D,Vector2> successCallback, System.Action<string> errorCallback = null ) {
