@@ -45,9 +45,8 @@ public class DataEntryButton : MonoBehaviour {
 			// Cuts the text to dataField.limit each frame and writes it back, so the keyboard
 			// never holds more. With a limit of 10, 12 typed characters become 10.
 			input = keyboard.text.Substring(0, Mathf.Min(keyboard.text.Length, dataField.limit));
-			string truncated = input;
-			keyboard.text = truncated;
-			data.Text = truncated;
+			keyboard.text = input;
+			data.Text = input;
 			yield return null;
 		}
 		input = keyboard.text.Substring(0, Mathf.Min(keyboard.text.Length, dataField.limit));

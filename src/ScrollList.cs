@@ -107,7 +107,7 @@ public class ScrollList : ScrollableComponent {
 			
 			if(direction != scrollDirection) return false;
 			
-			Vector3 delta = (Vector3)evt.deltaPosition * 0.01f;
+			Vector3 delta = evt.deltaPosition * 0.01f;
 			
 			DeltaScroll(delta);
 			
@@ -211,8 +211,7 @@ public class ScrollList : ScrollableComponent {
 	public bool DeltaScroll(Vector3 delta)
 	{
 		var bounds = contentBounds;
-		var position = subViewMarker.transform.position;
-		var origin = position;
+		var origin = subViewMarker.transform.position;
 		
 		float delta_p = 0;
 		Vector3 bounds_max = Vector3.zero;
